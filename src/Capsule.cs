@@ -83,6 +83,7 @@ public class Capsule : MonoBehaviour, IPointerClickHandler, IBeginDragHandler, I
 	{
 		// This is one-shot: listeners are cleared after firing and must subscribe again for the
 		// next fall.
+		fallingTween = null;
 		CapsuleFallenEvent?.Invoke(this);
 		CapsuleFallenEvent = null;
 	}

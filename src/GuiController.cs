@@ -168,6 +168,7 @@ public class GuiController : MonoBehaviour
     }
 
     public void OpenLockedRegionPopup() {
+        OpenPopup(TypePopup.LockRegion);
     }
 
     public NewCatPopup OpenNewCatPopup() {

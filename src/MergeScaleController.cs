@@ -7,6 +7,8 @@ public class MergeScaleController : MonoBehaviour
 
     [SerializeField]
     private SoundName ScaleIsFullSound;
+    [SerializeField]
+    private MergeProgressBar mergeProgressBar;
 
     private ImprovementLevelInfo improvementLevelInfo;
 
@@ -21,8 +23,9 @@ public class MergeScaleController : MonoBehaviour
 	}
 
     /// <summary>
-    /// Each merge adds one to the count. When the count reaches the level's Value, it resets to 0
-    /// and the full sound plays. For example, with Value 20 the 20th merge resets it.
+    /// Each merge adds one to the count, which the bar shows against the level's Value. When the
+    /// count reaches the Value, it resets to 0, the full sound plays and the bar gives its prize.
+    /// For example, with Value 20 the 20th merge resets it.
     /// </summary>
     public static void AddMerge()
     {
@@ -36,7 +39,9 @@ public class MergeScaleController : MonoBehaviour
         {
             PlayerData.PlayerProgressData.MergeCount = 0;
             SoundController.Play2D(instance.ScaleIsFullSound);
+            instance.mergeProgressBar.StartAnimationOfGivingPrize();
         }
+        instance.mergeProgressBar.SetNewAmmount(PlayerData.PlayerProgressData.MergeCount / instance.improvementLevelInfo.Value);
     }
 
     /// <summary>

@@ -68,5 +68,7 @@ public class MoneyInformationPanel : MonoBehaviour
     private void RefreshUniverseLevel()
     {
         int actualUniv = PlayerData.PlayerProgressData.GetLevelUniversity(PlayerData.PlayerProgressData.GetActualUniverse);
+        universeInfoObject.SetActive(actualUniv > 0);
+        universeInfoText.text = actualUniv.ToString();
     }
 }

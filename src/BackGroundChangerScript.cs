@@ -1,0 +1,45 @@
+using System;
+using DG.Tweening;
+using UnityEngine;
+
+public class BackGroundChangerScript : MonoBehaviour
+{
+    /// <summary>
+    /// Fires once when a change ends; its subscribers are cleared then, so each change subscribes anew.
+    /// </summary>
+    public event Action BackGroundChangedEvent;
+
+    private SpriteRenderer background;
+
+    public void Init()
+    {
+        background = GetComponent<SpriteRenderer>();
+    }
+
+    /// <summary>
+    /// With animation the background fades out over half the time, swaps, and fades in over the rest.
+    /// </summary>
+    public void StartChangeRegion(int idRegion, bool withAnim, float time)
+    {
+        Sprite sprite = Resources.Load<Sprite>("Backgrounds/region_" + idRegion);
+        if (!withAnim)
+        {
+            background.sprite = sprite;
+            OnBackGroundChanged();
+            return;
+        }
+
+        DOTween.Sequence()
+            .Append(background.DOFade(0, time / 2))
+            .AppendCallback(() => background.sprite = sprite)
+            .Append(background.DOFade(1, time / 2))
+            .OnComplete(OnBackGroundChanged);
+    }
+
+    private void OnBackGroundChanged()
+    {
+        Action handlers = BackGroundChangedEvent;
+        BackGroundChangedEvent = null;
+        handlers?.Invoke();
+    }
+}

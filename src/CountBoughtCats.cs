@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class CountBoughtCats
+{
+    public int ForCoins;
+    public int ForDiamonds;
+    public bool IsShowedInStore;
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class OpenedCatInfo
+{
+    public bool IsBoughtInStore;
+    public bool IsShowedInWiki;
+}

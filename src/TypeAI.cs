@@ -1,0 +1,7 @@
+public enum TypeAI
+{
+    None,
+    PassiveBehaviour,
+    JumpAndFly,
+    FlyAway
+}

@@ -1,0 +1,9 @@
+public enum TypeImprovement
+{
+    CreatingCapsuleTime,
+    AutoCollectCoins,
+    StartCatLevel,
+    MergeScale,
+    Magnet,
+    AutoBurstBubble
+}

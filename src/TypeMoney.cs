@@ -1,0 +1,6 @@
+public enum TypeMoney
+{
+    Coin,
+    Diamond,
+    Free
+}

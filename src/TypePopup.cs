@@ -1,0 +1,28 @@
+public enum TypePopup
+{
+    LockRegion,
+    Magnet,
+    NoCoins,
+    NoDiamonds,
+    NewCat,
+    FailRestartGame,
+    SuccessRestartGame,
+    Settings,
+    RateUs,
+    DoubleCoins,
+    Wiki,
+    WikiDetail,
+    Upgrade,
+    CatsShop,
+    NoRoom,
+    StoreDiamonds,
+    TakeDiamondGoods,
+    NoGoodsInformation,
+    StartCollect,
+    ProgressPlanet,
+    OfferPurchase,
+    Quit,
+    StartCollectFail,
+    OfferContinueX2,
+    PurchaseRestored
+}

@@ -1,0 +1,5 @@
+public enum TypeTimer
+{
+    CreateCapsuleTimer,
+    DoubleCoinsTimer
+}

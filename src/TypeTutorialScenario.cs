@@ -1,0 +1,5 @@
+public enum TypeTutorialScenario
+{
+    BuyCat,
+    UsingMagnet
+}

@@ -1,0 +1,41 @@
+// Stand-in for the Unity engine's EventSystems: pointer handler interfaces and event data (host for the game's scripts; not Unity's code).
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler { }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem) { }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public enum InputButton { Left, Right, Middle }
+
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+
+        public Vector2 position, delta, pressPosition;
+        public GameObject pointerDrag, pointerPress;
+        public InputButton button;
+        public int clickCount;
+        public bool dragging;
+    }
+
+    public class EventSystem : MonoBehaviour
+    {
+        public static EventSystem current { get; set; }
+
+        void OnEnable() => current = this;
+
+        void OnDisable()
+        {
+            if (current == this) current = null;
+        }
+    }
+}
