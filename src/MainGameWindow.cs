@@ -48,9 +48,12 @@ public class MainGameWindow : MonoBehaviour
     public ProgressIndicator GetHumanIndicator { get { return humanIndicator; } }
     public Vector3 GetDiamondPanelPosition { get { return diamondPanel.position; } }
 
+    /// <summary>
+    /// The region on screen is entered again too: that is how a restart clears the board.
+    /// </summary>
     public void TryChangeRegion(int idRegion)
     {
-        if (idRegion == PlayerData.ActualRegion || !CanClickOnRegionButtons || GameController.Instance.IsChangingRegion)
+        if (!CanClickOnRegionButtons || GameController.Instance.IsChangingRegion)
         {
             return;
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -84,6 +85,29 @@ public sealed class GameRun : IDisposable
     public static string[] LastShow(string output)
     {
         return Shows(output).Last();
+    }
+
+    /// <summary>
+    /// A saved cat at x, y, in the region its level lives in.
+    /// </summary>
+    public static string Cat(int id, float x = 0, float y = 0)
+    {
+        return string.Format(CultureInfo.InvariantCulture, "{{Id:{0},IdRegion:{1},Position:{{x:{2},y:{3}}}}}", id, Math.Min(id / 6, 4), x, y);
+    }
+
+    /// <summary>
+    /// A "sprite" line with its position moved up by dy.
+    /// </summary>
+    public static string MovedUp(string line, float dy)
+    {
+        int open = line.LastIndexOf('(');
+        string[] xy = line.Substring(open + 1).TrimEnd(')').Split(", ");
+        return string.Format(CultureInfo.InvariantCulture, "{0}({1}, {2:0.00})", line.Substring(0, open), xy[0], float.Parse(xy[1], CultureInfo.InvariantCulture) + dy);
+    }
+
+    public static int Count(string[] show, string line)
+    {
+        return show.Count(x => x.StartsWith(line));
     }
 
     private string PrefsPath

@@ -1,4 +1,5 @@
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -33,6 +34,17 @@ public class StartTests
             Assert.True((bool)run.Save["Statistic"]["IsComicsShown"]);
 
             Assert.DoesNotContain("Far away", run.Play("show"));
+        }
+    }
+
+    [Fact]
+    public void EnteringTheInitSceneAgainRefreshesTheGraphicsSettings()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.Save = JObject.Parse("{GraphicSettings:{GraphicQualitySettings:{PixelLightCount:2}}}");
+            Assert.DoesNotContain("Graphic settings refreshed", run.Play("wait 0.5"));
+            Assert.Contains("Graphic settings refreshed: pixel lights 2", run.Play("call ComicsController OnNext", "call ComicsController OnNext", "call ComicsController OnNext", "wait 1"));
         }
     }
 }

@@ -1,0 +1,82 @@
+using System;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+public class MoneyTests
+{
+    private static double Now
+    {
+        get { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000d; }
+    }
+
+    /// <summary>
+    /// A cat of 5 coins a second (already opened), auto collect bought, and the last save secondsAway ago.
+    /// </summary>
+    private static GameRun Away(double secondsAway, string timers = "[]")
+    {
+        return GameRun.WithSave("{SyncTimeOfLastSave:" + (Now - secondsAway) + ",Timers:" + timers + ",Progress:{NumberOfOpenedCatsInRegion:[3],improvements:[{Id:1,Level:1}]},Resources:{Cats:[" + GameRun.Cat(2) + "]}}");
+    }
+
+    [Fact]
+    public void AnAbsenceBringsCapsulesAndPastAMinuteTheCollectPopup()
+    {
+        using (GameRun run = Away(600))
+        {
+            string[] shown = GameRun.LastShow(run.Play("wait 0.5", "show", "call StartCollectPopup PressNo"));
+            Assert.Contains("popup StartCollectPopup(Clone)", shown);
+            Assert.Contains("text CoinsText: 3K", shown);
+            Assert.Equal(15, GameRun.Count(shown, "sprite Capsule(Clone)"));
+            Assert.InRange((double)run.Save["Resources"]["Money"], 3000, 3020);
+        }
+        using (GameRun run = Away(30))
+        {
+            Assert.DoesNotContain(GameRun.LastShow(run.Play("wait 0.5", "show")), x => x.StartsWith("popup"));
+            Assert.InRange((double)run.Save["Resources"]["Money"], 150, 160);
+        }
+    }
+
+    [Fact]
+    public void DoubleCoinsTimeThatEndsAwayIsPaidDoubleAndOffersToContinue()
+    {
+        // 100 s of double coins were left at the last save, 600 s ago.
+        string timer = "[{Type:1,StartTime:" + (Now - 600 + 100 - 7200) + ",Duration:7200}]";
+        using (GameRun run = Away(600, timer))
+        {
+            string[] shown = GameRun.LastShow(run.Play("wait 0.5", "show", "call StartCollectPopup PressNo"));
+            Assert.Contains("popup OfferContinueX2Popup(Clone)", shown);
+            Assert.InRange((double)run.Save["Resources"]["Money"], 3500, 3520);
+            Assert.Empty(run.Save["Timers"]);
+        }
+    }
+
+    [Fact]
+    public void AClockSetBackPaysNothingAndOpensStartCollectFail()
+    {
+        using (GameRun run = Away(-600))
+        {
+            string[] shown = GameRun.LastShow(run.Play("wait 0.5", "show"));
+            Assert.Contains("popup StartCollectFailPopup(Clone)", shown);
+            Assert.Equal(1, GameRun.Count(shown, "sprite Capsule(Clone)"));
+            Assert.InRange((double)run.Save["Resources"]["Money"], 0, 10);
+        }
+    }
+
+    [Fact]
+    public void TheMoneyPanelKeepsCoinsIncomeAndTheUniverseLevelCurrent()
+    {
+        using (GameRun run = GameRun.WithSave("{Progress:{LevelsOfUniverses:[2]},Resources:{Diamonds:7,Cats:[" + GameRun.Cat(2) + "]}}"))
+        {
+            var shows = GameRun.Shows(run.Play("show", "wait 2", "show"));
+            Assert.Contains("text CoinsText: 0", shows[0]);
+            Assert.Contains("text CoinsPerSecondText: 5", shows[0]);
+            Assert.Contains("text DiamondsText:  7", shows[0]);
+            Assert.Contains("text UniverseText: 2", shows[0]);
+            Assert.Contains("text CoinsText: 10", shows[1]);
+        }
+        using (GameRun run = GameRun.WithSave())
+        {
+            Assert.DoesNotContain(GameRun.LastShow(run.Play("show")), x => x.StartsWith("text UniverseText"));
+        }
+    }
+}
