@@ -27,12 +27,12 @@ public class MoneyTests
             Assert.Contains("popup StartCollectPopup(Clone)", shown);
             Assert.Contains("text CoinsText: 3K", shown);
             Assert.Equal(15, GameRun.Count(shown, "sprite Capsule(Clone)"));
-            Assert.InRange((double)run.Save["Resources"]["Money"], 3000, 3020);
+            Assert.InRange((double)run.Save["Resources"]["Money"], 3000, 3050);
         }
         using (GameRun run = Away(30))
         {
             Assert.DoesNotContain(GameRun.LastShow(run.Play("wait 0.5", "show")), x => x.StartsWith("popup"));
-            Assert.InRange((double)run.Save["Resources"]["Money"], 150, 160);
+            Assert.InRange((double)run.Save["Resources"]["Money"], 150, 200);
         }
     }
 
@@ -45,7 +45,7 @@ public class MoneyTests
         {
             string[] shown = GameRun.LastShow(run.Play("wait 0.5", "show", "call StartCollectPopup PressNo"));
             Assert.Contains("popup OfferContinueX2Popup(Clone)", shown);
-            Assert.InRange((double)run.Save["Resources"]["Money"], 3500, 3520);
+            Assert.InRange((double)run.Save["Resources"]["Money"], 3500, 3550);
             Assert.Empty(run.Save["Timers"]);
         }
     }

@@ -12,7 +12,8 @@ public class SaveTests
             string[] before = GameRun.LastShow(run.Play("wait 1", "tap Capsule(Clone) 0", "wait 0.5", "call GuiController OpenCatsShopPopup", "wait 1",
                 "tap BuyForCoinsButton 0", "wait 1", "show"));
             string[] after = GameRun.LastShow(run.Play("show"));
-            Assert.Contains(before.Single(x => x.StartsWith("sprite Cat(Clone)")), after);
+            // The cat may be mid-hop; the box stays where it was.
+            Assert.Contains(after, x => x.StartsWith("sprite Cat(Clone) cat_0"));
             Assert.Contains(before.Single(x => x.StartsWith("sprite StoreBox(Clone)")), after);
             Assert.Contains("text DiamondsText:  3", after);
             Assert.Equal(1, (int)run.Save["Progress"]["CountOfBoughtCatsForMoney"][0]["ForCoins"]);
