@@ -14,7 +14,6 @@ namespace DG.Tweening
         {
             if (host == null)
             {
-                tweens.Clear(); // a previous host died with its world (UnityHost.Reset), and its tweens with it
                 var go = new GameObject("[DOTween]");
                 UnityEngine.Object.DontDestroyOnLoad(go);
                 host = go.AddComponent<DOTweenComponent>();
@@ -34,14 +33,6 @@ namespace DG.Tweening
 
         public static void SetTweensCapacity(int tweenersCapacity, int sequencesCapacity) =>
             tweens.Capacity = Math.Max(tweens.Count, tweenersCapacity + sequencesCapacity);
-
-        public static int Kill(object targetOrId, bool complete = false)
-        {
-            int n = 0;
-            foreach (var t in tweens.ToArray())
-                if (t.active && t.parent == null && Equals(t.target, targetOrId)) { t.Kill(complete); n++; }
-            return n;
-        }
     }
 
     // The hidden "[DOTween]" object that drives all tweens.
@@ -64,10 +55,7 @@ namespace DG.Tweening
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.unscaled = isIndependentUpdate; return t; }
-        public static T SetAutoKill<T>(this T t, bool autoKill) where T : Tween { t.autoKill = autoKill; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
 
         public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
         {

@@ -7,7 +7,7 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
-        // Exact at both ends; p outside 0..1 (Back eases, incremental loops) extrapolates.
+        // Exact at both ends.
         internal static float Lerp(float a, float b, float p, bool snap = false)
         {
             float v = a * (1 - p) + b * p;
@@ -33,12 +33,6 @@ namespace DG.Tweening
 
         public static Tweener DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) =>
             Move(t, false, endValue, duration, snapping);
-        public static Tweener DOMoveX(this Transform t, float endValue, float duration, bool snapping = false) =>
-            Move(t, false, new Vector3(endValue, 0, 0), duration, snapping, y: false, z: false);
-        public static Tweener DOMoveY(this Transform t, float endValue, float duration, bool snapping = false) =>
-            Move(t, false, new Vector3(0, endValue, 0), duration, snapping, x: false, z: false);
-        public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) =>
-            Move(t, true, endValue, duration, snapping);
         public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration, bool snapping = false) =>
             Move(t, true, new Vector3(endValue, 0, 0), duration, snapping, y: false, z: false);
         public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration, bool snapping = false) =>
@@ -70,9 +64,6 @@ namespace DG.Tweening
                 float a = g.color.a;
                 return p => { Color c = g.color; c.a = Lerp(a, endValue, p); g.color = c; };
             });
-
-        public static Tweener DOColor(this SpriteRenderer r, Color endValue, float duration) =>
-            new Tweener(r, duration, () => { Color a = r.color; return p => r.color = Lerp(a, endValue, p); });
 
         public static Tweener DOFade(this SpriteRenderer r, float endValue, float duration) =>
             new Tweener(r, duration, () =>

@@ -9,11 +9,10 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart, InBack, OutBack, InOutBack, InBounce, OutBounce, InOutBounce
+        Unset, Linear, InOutSine = 4, InQuad, OutQuad, InCubic = 8
     }
 
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum LoopType { Restart, Yoyo }
 
     public abstract class Tween
     {
@@ -21,10 +20,10 @@ namespace DG.Tweening
         internal int loops = 1;
         internal LoopType loopType;
         internal Ease ease;
-        internal bool unscaled, autoKill = true, active = true, started, done;
+        internal bool unscaled, active = true, started, done;
         internal object target;
         internal Sequence parent;
-        internal TweenCallback onComplete, onUpdate, onKill;
+        internal TweenCallback onComplete;
 
         internal Tween() { DOTween.Add(this); }
 
@@ -40,16 +39,12 @@ namespace DG.Tweening
             if (!active) return;
             active = false;
             Killed();
-            onKill?.Invoke();
         }
 
         internal virtual void Killed() { }
 
         // Tweens auto-play and nothing here pauses them, so there is nothing to resume.
         public void Play() { }
-
-        public bool IsActive() => active;
-        public bool IsPlaying() => active && !done;
 
         public void Complete()
         {
@@ -67,7 +62,6 @@ namespace DG.Tweening
             if (elapsed < delay) return;
             bool end = Goto(elapsed - delay);
             if (!active) return;
-            onUpdate?.Invoke();
             if (end && active) Finish();
         }
 
@@ -75,7 +69,7 @@ namespace DG.Tweening
         {
             done = true;
             onComplete?.Invoke();
-            if (autoKill && parent == null) Kill();
+            if (parent == null) Kill();
         }
 
         // Renders the body at time p (over all loops); true once p reaches the end.
@@ -90,38 +84,23 @@ namespace DG.Tweening
             return end;
         }
 
-        const float Overshoot = 1.70158f;
-
         internal static float Evaluate(Ease e, float x)
         {
             if (x <= 0 || x >= 1) return x;
             if (e == Ease.Unset) e = Ease.OutQuad;
             if (e == Ease.Linear) return x;
             int family = ((int)e - 2) / 3, kind = ((int)e - 2) % 3; // kind: 0 In, 1 Out, 2 InOut
-            if (kind == 0) return In(family, x, Overshoot);
-            if (kind == 1) return 1 - In(family, 1 - x, Overshoot);
-            float s = Overshoot * 1.525f;
-            return x < 0.5f ? In(family, 2 * x, s) / 2 : 1 - In(family, 2 - 2 * x, s) / 2;
+            if (kind == 0) return In(family, x);
+            if (kind == 1) return 1 - In(family, 1 - x);
+            return x < 0.5f ? In(family, 2 * x) / 2 : 1 - In(family, 2 - 2 * x) / 2;
         }
 
-        // The "In" curve of each family (sine, quad, cubic, quart, back, bounce); Out and InOut mirror it.
-        static float In(int family, float x, float s) => family switch
+        // The "In" curve of each family (sine, quad, cubic); Out and InOut mirror it.
+        static float In(int family, float x) => family switch
         {
             0 => 1 - MathF.Cos(x * MathF.PI / 2),
-            4 => x * x * ((s + 1) * x - s),
-            5 => 1 - OutBounce(1 - x),
             _ => MathF.Pow(x, family + 1)
         };
-
-        static float OutBounce(float x)
-        {
-            const float n = 7.5625f, d = 2.75f;
-            if (x < 1 / d) return n * x * x;
-            if (x < 2 / d) { x -= 1.5f / d; return n * x * x + 0.75f; }
-            if (x < 2.5f / d) { x -= 2.25f / d; return n * x * x + 0.9375f; }
-            x -= 2.625f / d;
-            return n * x * x + 0.984375f;
-        }
     }
 
     public class Tweener : Tween
@@ -139,9 +118,7 @@ namespace DG.Tweening
 
         internal override void Begin() => apply = begin();
 
-        // Incremental loops keep going: loop k covers progress k..k+1.
-        internal override void Render(float eased, int loop) =>
-            apply(loopType == LoopType.Incremental ? eased + loop : eased);
+        internal override void Render(float eased, int loop) => apply(eased);
     }
 
     // A tween with no body: DelayedCall and sequence callbacks (their action is the OnComplete).
@@ -197,7 +174,6 @@ namespace DG.Tweening
                 if (t.done || !t.active || time < at) continue;
                 if (t.Dead) { t.Kill(); continue; }
                 bool end = t.Goto(time - at);
-                t.onUpdate?.Invoke();
                 if (end) t.Finish();
             }
         }

@@ -4,30 +4,22 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class AudioClip : Object
-    {
-        public float length { get; internal set; }
-    }
+    public class AudioClip : Object { }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1;
-        public bool loop, mute;
+        public bool loop;
 
         // Host-facing (not Unity API): the names of the clips played, in order.
         [NonSerialized] public List<string> PlayedClips = new List<string>();
 
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
             if (clip == null) return;
-            isPlaying = true;
             PlayedClips.Add(clip.name);
         }
-
-        public void Stop() => isPlaying = false;
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1) => PlayedClips.Add(clip.name);
     }

@@ -19,7 +19,6 @@ namespace UnityEngine
         internal static readonly List<Transform> SceneRoots = new List<Transform>(), DdolRoots = new List<Transform>();
         internal static readonly List<Behaviour> Behaviours = new List<Behaviour>();
         internal static int Suspend, SceneIndex = -1, PendingLoad = -1;
-        internal static AsyncOperation PendingOperation;
         internal static bool BackDown;
         static bool backQueued;
         static string dataPath;
@@ -35,8 +34,6 @@ namespace UnityEngine
         public static void RegisterScene(string name, Action build) => scenes.Add((name, build));
 
         public static void PressBack() => backQueued = true;
-
-        public static void Pause(bool paused) => Send(Hook.OnApplicationPause, paused);
 
         public static GameObject MakePrefab(GameObject root)
         {
@@ -82,27 +79,7 @@ namespace UnityEngine
                 if (b.started && b.enabledSent) Call(b, hook);
         }
 
-        public static void Reset()
-        {
-            // Objects still referenced (by the game's statics) read as destroyed.
-            foreach (GameObject g in AllGameObjects())
-                foreach (Object o in g.components.Append<Object>(g)) o.destroyed = true;
-            scenes.Clear();
-            SceneRoots.Clear();
-            DdolRoots.Clear();
-            Behaviours.Clear();
-            doomed.Clear();
-            Suspend = 0;
-            SceneIndex = PendingLoad = -1;
-            PendingOperation = null;
-            BackDown = backQueued = HasQuit = false;
-            Time.Reset();
-            PlayerPrefs.Forget();
-            Resources.Forget();
-        }
-
         internal static int SceneIndexOf(string name) => scenes.FindIndex(s => s.name == name);
-        internal static string SceneName(int index) => index < 0 ? null : scenes[index].name;
 
         // To every live behaviour, enabled or not.
         internal static void Send(Hook hook, params object[] args)
@@ -121,8 +98,6 @@ namespace UnityEngine
             try { scenes[index].build(); }
             finally { Suspend--; }
             foreach (Transform root in SceneRoots.Concat(DdolRoots).ToArray()) Refresh(root.gameObject);
-            PendingOperation?.Done();
-            PendingOperation = null;
         }
 
         internal static void Refresh(GameObject g)
@@ -205,28 +180,12 @@ namespace UnityEngine
     {
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float fixedDeltaTime { get; private set; }
-        public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
         public static float timeScale { get; set; } = 1;
-        public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = fixedDeltaTime = dt;
+            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
-            time += deltaTime;
-            unscaledTime += dt;
-            realtimeSinceStartup += dt;
-            frameCount++;
-        }
-
-        internal static void Reset()
-        {
-            deltaTime = unscaledDeltaTime = fixedDeltaTime = time = unscaledTime = realtimeSinceStartup = 0;
-            timeScale = 1;
-            frameCount = 0;
         }
     }
 }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's services: PlayerPrefs, Resources, Application, Input, Debug, Screen, quality settings and attributes (host for the game's scripts; not Unity's code).
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
@@ -23,26 +22,11 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") => Prefs.TryGetValue(key, out string value) ? value : defaultValue;
         public static void SetString(string key, string value) => Prefs[key] = value;
 
-        public static int GetInt(string key, int defaultValue = 0) =>
-            int.TryParse(GetString(key, null), NumberStyles.Integer, CultureInfo.InvariantCulture, out int value) ? value : defaultValue;
-
-        public static void SetInt(string key, int value) => SetString(key, value.ToString(CultureInfo.InvariantCulture));
-
-        public static float GetFloat(string key, float defaultValue = 0) =>
-            float.TryParse(GetString(key, null), NumberStyles.Float, CultureInfo.InvariantCulture, out float value) ? value : defaultValue;
-
-        public static void SetFloat(string key, float value) => SetString(key, value.ToString(CultureInfo.InvariantCulture));
-        public static bool HasKey(string key) => Prefs.ContainsKey(key);
-        public static void DeleteKey(string key) => Prefs.Remove(key);
-        public static void DeleteAll() => Prefs.Clear();
-
         public static void Save()
         {
             Directory.CreateDirectory(UnityHost.PersistentDataPath);
             File.WriteAllText(FilePath, JsonSerializer.Serialize(Prefs));
         }
-
-        internal static void Forget() => prefs = null;
     }
 
     // Text assets are files under <app folder>/Resources; sprites and clips are blank placeholders, one per path.
@@ -51,7 +35,6 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-        public static Object Load(string path) => Load(path, typeof(TextAsset));
 
         static Object Load(string path, Type type)
         {
@@ -72,20 +55,11 @@ namespace UnityEngine
             asset.name = name;
             return loaded[key] = asset;
         }
-
-        internal static void Forget() => loaded.Clear();
     }
-
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
 
     public static class Application
     {
-        public static string persistentDataPath => UnityHost.PersistentDataPath;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
         public static string identifier => "com.example.game";
-        public static string version => "1.0";
-        public static bool isMobilePlatform => true;
-        public static int targetFrameRate { get; set; } = -1;
 
         public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
 
@@ -98,7 +72,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
@@ -109,8 +83,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.Out.WriteLine(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogWarning(object message) => Log("Warning: " + message);
         public static void LogError(object message) => Log("Error: " + message);
         public static void LogException(Exception exception) => LogError(exception.ToString().ReplaceLineEndings(" | "));
     }
@@ -119,13 +91,12 @@ namespace UnityEngine
     {
         public static int width => 1080;
         public static int height => 1920;
-        public static float dpi => 480;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
     }
 
     public static class SleepTimeout
     {
-        public const int NeverSleep = -1, SystemSetting = -2;
+        public const int SystemSetting = -2;
     }
 
     public enum AnisotropicFiltering { Disable, Enable, ForceEnable }
@@ -145,12 +116,8 @@ namespace UnityEngine
 
     // Inspector and editor attributes: only RequireComponent and DisallowMultipleComponent act here (in AddComponent).
     public sealed class SerializeField : Attribute { }
-    public sealed class HideInInspector : Attribute { }
     public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    public sealed class SpaceAttribute : Attribute { }
     public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    public sealed class TextAreaAttribute : Attribute { }
     public sealed class ExecuteInEditMode : Attribute { }
     public sealed class DisallowMultipleComponent : Attribute { }
     public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
@@ -165,5 +132,5 @@ namespace UnityEngine
 
 namespace UnityEngine.Rendering
 {
-    public enum GraphicsTier { Tier1, Tier2, Tier3 }
+    public enum GraphicsTier { Tier1, Tier3 = 2 }
 }

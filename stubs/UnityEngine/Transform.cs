@@ -17,7 +17,6 @@ namespace UnityEngine
         public Vector3 localPosition { get => localPos; set => localPos = value; }
         public Vector3 localScale { get => localScl; set => localScl = value; }
         public Quaternion localRotation { get => localRot; set => localRot = value; }
-        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
 
         // Rotation is left out of positions: world = parent position + parent scale * local.
         public Vector3 position
@@ -34,25 +33,16 @@ namespace UnityEngine
             set => localRot = up is null ? value : Quaternion.Inverse(up.rotation) * value;
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-
         public Transform parent { get => up; set => SetParent(value, true); }
         public Transform root => up is null ? this : up.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public Transform Find(string name) => children.Find(c => c.name == name);
-        public int GetSiblingIndex() => Siblings.IndexOf(this);
 
         public void SetAsLastSibling()
         {
             Siblings.Remove(this);
             Siblings.Add(this);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            Siblings.Remove(this);
-            Siblings.Insert(0, this);
         }
 
         public void SetParent(Transform parent, bool worldPositionStays = true)
@@ -93,7 +83,7 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
+        public Vector2 pivot = new Vector2(0.5f, 0.5f);
 
         // Anchors are not laid out here: the anchored position is the local position.
         public Vector2 anchoredPosition
