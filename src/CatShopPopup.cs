@@ -189,6 +189,7 @@ public class CatShopPopup : FallAnimationPopup
     {
         idOfBuyingCat = -1;
         GameController.Instance.CatBoughtHandler(elem.GetIdCat);
+        TutorialController.Instance.CatBought();
         // During the tutorial there is no bubble and no auto-close.
         if (TutorialController.Instance.IsTutorialActive()) return;
         Bubble bubble = bubbleCatStack.Get();

@@ -37,7 +37,6 @@ public class MainGameWindow : MonoBehaviour
     {
         countOpenedRegions = PlayerData.PlayerProgressData.GetCountOpenedRegions;
         RefreshRegionButtons();
-        RefreshRegionStoreBoxNotify();
         shopsButtons.RefreshAttentions();
         PlayerData.PlayerProgressData.OpenedNewCatEvent += idCat => shopsButtons.RefreshAttentions();
     }
@@ -85,7 +84,8 @@ public class MainGameWindow : MonoBehaviour
 
     /// <summary>
     /// The first locked region shows how many cats of the region before it are opened. A region opened
-    /// since the last refresh gets its attention mark (region 0 never); a locked one loses it.
+    /// since the last refresh gets its attention mark (region 0 never); a locked one loses it. The store-box
+    /// notes refresh too, so a restart that empties the board clears them.
     /// </summary>
     public void RefreshRegionButtons()
     {
@@ -110,6 +110,7 @@ public class MainGameWindow : MonoBehaviour
             }
         }
         countOpenedRegions = PlayerData.PlayerProgressData.GetCountOpenedRegions;
+        RefreshRegionStoreBoxNotify();
     }
 
     public void RefreshRegionStoreBoxNotify()

@@ -1,5 +1,6 @@
 /// <summary>
 /// The game ships no tutorial steps, so no scenario is ever running and normal play starts at once.
+/// The first cat bought passes the BuyCat scenario, which shows the lab button.
 /// </summary>
 public class TutorialController
 {
@@ -13,5 +14,12 @@ public class TutorialController
     public bool CanStartNormalGame()
     {
         return !IsTutorialActive();
+    }
+
+    public void CatBought()
+    {
+        if (PlayerData.PlayerProgressData.IsTypeTutorialScenarioPassed(TypeTutorialScenario.BuyCat)) return;
+        PlayerData.PlayerProgressData.SetTypeTutorialScenarioAsPass(TypeTutorialScenario.BuyCat);
+        GuiController.Instance.MainGameWindow.SetActiveLabButton(true);
     }
 }

@@ -39,9 +39,10 @@ public class PopupTests
     [Fact]
     public void OpenedCatsAndMergesUnlockImprovementsAndTheLabButtonShowsAttention()
     {
-        using (GameRun run = GameRun.WithSave("{Progress:{NumberOfOpenedCatsInRegion:[4],PassedTutorialScenarios:[0]},Resources:{Cats:[" + GameRun.Cat(3) + "," + GameRun.Cat(3, 1) + "]}}"))
+        using (GameRun run = GameRun.WithSave("{Progress:{NumberOfOpenedCatsInRegion:[4]},Resources:{Money:20,Cats:[" + GameRun.Cat(3) + "," + GameRun.Cat(3, 1) + "]}}"))
         {
-            var shows = GameRun.Shows(run.Play("show", "drag Cat(Clone) 0 0.5 0", "wait 1", "show", "call GuiController OpenUpgradePopup", "wait 1", "show"));
+            var shows = GameRun.Shows(run.Play("call GuiController OpenCatsShopPopup", "wait 1", "tap BuyForCoinsButton 0", "wait 1", "show",
+                "drag Cat(Clone) 0 0.5 0", "wait 1", "show", "call GuiController OpenUpgradePopup", "wait 1", "show"));
             Assert.Contains("text Label: Laboratory", shows[0]);
             Assert.DoesNotContain("text LabAttention: !", shows[0]);
             Assert.Contains("text LabAttention: !", shows[1]);

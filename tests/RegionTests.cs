@@ -40,10 +40,10 @@ public class RegionTests
     [Fact]
     public void ARestartWhenTheLastCatIsOpenedClearsTheBoardForDiamondsAndAUniverseLevel()
     {
-        using (GameRun run = GameRun.WithSave("{Progress:{NumberOfOpenedCatsInRegion:[6,6,6,6,1]},Resources:{Money:500,Cats:[" + GameRun.Cat(2) + "]}}"))
+        using (GameRun run = GameRun.WithSave("{Progress:{NumberOfOpenedCatsInRegion:[6,6,6,6,1]},Resources:{Money:500,Cats:[" + GameRun.Cat(2) + "],StoreBoxes:[{Index:1,IdCat:0,IdRegion:0},{Index:2,IdCat:6,IdRegion:1}]}}"))
         {
             string[] shown = GameRun.LastShow(run.Play("wait 1", "call MainGameWindow TryRestartGame", "wait 1", "call SuccessRestartGamePopup PressYes", "wait 2", "show"));
-            Assert.DoesNotContain(shown, x => x.StartsWith("sprite Cat(Clone)"));
+            Assert.DoesNotContain(shown, x => x.StartsWith("sprite Cat(Clone)") || x.StartsWith("sprite StoreBox(Clone)") || x.StartsWith("text StoreBoxNote"));
             Assert.Contains("text DiamondsText:  30", shown);
             Assert.Contains("text CoinsText: 0", shown);
             Assert.Contains("text UniverseText: 1", shown);

@@ -43,4 +43,16 @@ public class ShopTests
             Assert.Empty(run.Save["Resources"]["StoreBoxes"]);
         }
     }
+
+    [Fact]
+    public void TheFirstCatBoughtShowsTheLabButtonForGood()
+    {
+        using (GameRun run = GameRun.WithSave("{Resources:{Money:500}}"))
+        {
+            var shows = GameRun.Shows(run.Play("show", OpenShop, "wait 1", "tap BuyForCoinsButton 0", "wait 1", "show"));
+            Assert.DoesNotContain("text Label: Laboratory", shows[0]);
+            Assert.Contains("text Label: Laboratory", shows[1]);
+            Assert.Contains("text Label: Laboratory", GameRun.LastShow(run.Play("show")));
+        }
+    }
 }
