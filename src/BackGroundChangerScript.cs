@@ -29,11 +29,11 @@ public class BackGroundChangerScript : MonoBehaviour
             return;
         }
 
-        DOTween.Sequence()
-            .Append(background.DOFade(0, time / 2))
-            .AppendCallback(() => background.sprite = sprite)
-            .Append(background.DOFade(1, time / 2))
-            .OnComplete(OnBackGroundChanged);
+        Sequence sequence = DOTween.Sequence();
+        sequence.Append(background.DOFade(0, time / 2));
+        sequence.AppendCallback(() => background.sprite = sprite);
+        sequence.Append(background.DOFade(1, time / 2));
+        sequence.OnComplete(OnBackGroundChanged);
     }
 
     private void OnBackGroundChanged()

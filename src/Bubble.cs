@@ -20,10 +20,10 @@ public class Bubble : MonoBehaviour
         image.color = image.color.SetAlpha(1);
         transform.position = position;
         transform.localScale = scale;
-        DOTween.Sequence()
-            .Append(transform.DOMove(position + Vector3.up * riseDistance, time))
-            .Join(image.DOFade(0, time))
-            .SetUpdate(true)
-            .OnComplete(() => gameObject.SetActive(false));
+        Sequence sequence = DOTween.Sequence();
+        sequence.Append(transform.DOMove(position + Vector3.up * riseDistance, time));
+        sequence.Join(image.DOFade(0, time));
+        sequence.SetUpdate(true);
+        sequence.OnComplete(() => gameObject.SetActive(false));
     }
 }

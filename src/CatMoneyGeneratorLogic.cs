@@ -7,7 +7,6 @@ using UnityEngine;
 public class CatMoneyGeneratorLogic : IDisposable
 {
     private readonly CatDBItem catInfo;
-    private bool isDisposed;
 
     public bool IsX2Effect { get; set; }
 
@@ -25,11 +24,6 @@ public class CatMoneyGeneratorLogic : IDisposable
 
     public void GenerateCoin(Vector3 min, Vector3 max)
     {
-        if (isDisposed)
-        {
-            return;
-        }
-
         PlayerData.PlayerResourcesData.AddMoney(catInfo.CoinPerSecond * (IsX2Effect ? 2 : 1), TypeMoney.Coin);
     }
 
@@ -39,7 +33,7 @@ public class CatMoneyGeneratorLogic : IDisposable
     /// </summary>
     public void GenerateDiamond(Vector3 min, Vector3 max, bool addMoney)
     {
-        if (isDisposed || !addMoney)
+        if (!addMoney)
         {
             return;
         }
@@ -49,6 +43,5 @@ public class CatMoneyGeneratorLogic : IDisposable
 
     public void Dispose()
     {
-        isDisposed = true;
     }
 }

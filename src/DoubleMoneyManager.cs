@@ -5,7 +5,7 @@ public static class DoubleMoneyManager
 {
     public static void TryOpenOfferContinueX2Popup()
     {
-        if (GuiController.Instance != null && !PlayerData.IsRewardShowing)
+        if (!PlayerData.IsRewardShowing)
         {
             GuiController.Instance.OpenOfferContinueX2Popup();
         }

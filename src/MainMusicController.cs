@@ -24,7 +24,6 @@ public static class MainMusicController
 
     public static float Volume
     {
-        get { return source.volume; }
         set { source.volume = value; }
     }
 }

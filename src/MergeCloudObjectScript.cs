@@ -17,9 +17,9 @@ public class MergeCloudObjectScript : MonoBehaviour
         transform.localScale = scale * 0.5f;
         cloudSpriteRenderer.color = Color.white;
 
-        DOTween.Sequence()
-            .Append(transform.DOScale(scale * 1.5f, 0.5f))
-            .Join(cloudSpriteRenderer.DOFade(0, 0.5f))
-            .OnComplete(() => gameObject.SetActive(false));
+        Sequence sequence = DOTween.Sequence();
+        sequence.Append(transform.DOScale(scale * 1.5f, 0.5f));
+        sequence.Join(cloudSpriteRenderer.DOFade(0, 0.5f));
+        sequence.OnComplete(() => gameObject.SetActive(false));
     }
 }

@@ -30,10 +30,10 @@ public static class PlayerData
     public static PlayerTimersDataWrapper PlayerTimersDataWrapper { get; private set; }
     public static PlayerStatisticData PlayerStatisticData { get { return data.Statistic; } }
 
-    public static int ActualRegion { get; set; }
-    public static bool IsRewardShowing { get; set; }
-    public static bool IsMagnetActivated { get; set; }
-    public static bool Root { get; set; }
+    public static int ActualRegion;
+    public static bool IsRewardShowing;
+    public static bool IsMagnetActivated;
+    public static bool Root;
 
     /// <summary>
     /// A bought cat arrives in a store box.
@@ -66,11 +66,7 @@ public static class PlayerData
     /// </summary>
     public static void Save()
     {
-        if (TimeController.Instance != null)
-        {
-            data.SyncTimeOfLastSave = TimeController.Instance.GetCurrentTime();
-        }
-
+        data.SyncTimeOfLastSave = TimeController.Instance.GetCurrentTime();
         PlayerResourcesData.RefreshSaveMoney();
         PlayerPrefs.SetString(Constants.PrefsSaveKey, JsonConvert.SerializeObject(data));
         PlayerPrefs.Save();
@@ -90,7 +86,7 @@ public static class PlayerData
         get
         {
             TimeController timeController = TimeController.Instance;
-            TimerData timer = timeController == null ? null : timeController.GetTimer(TypeTimer.DoubleCoinsTimer);
+            TimerData timer = timeController.GetTimer(TypeTimer.DoubleCoinsTimer);
             return timer != null && timeController.GetTimeLeft(timer, timeController.GetCurrentTime()).TotalSeconds > 0 ? 2 : 1;
         }
     }
@@ -104,6 +100,5 @@ public static class PlayerData
     public static float SoundVolume
     {
         get { return data.SoundVolume; }
-        set { data.SoundVolume = value; }
     }
 }

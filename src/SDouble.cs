@@ -22,9 +22,4 @@ public struct SDouble
     {
         return new SDouble(value);
     }
-
-    public override string ToString()
-    {
-        return value.ToString();
-    }
 }

@@ -6,7 +6,6 @@ using UnityEngine;
 public static class SoundController
 {
     private static AudioSource source;
-    private static float volume = Constants.SoundVolumeMax;
 
     public static void Init()
     {
@@ -18,25 +17,16 @@ public static class SoundController
         GameObject soundObject = new GameObject("SoundController");
         Object.DontDestroyOnLoad(soundObject);
         source = soundObject.AddComponent<AudioSource>();
-        source.volume = volume;
     }
 
     public static float Volume
     {
-        get { return volume; }
-        set
-        {
-            volume = value;
-            if (source != null)
-            {
-                source.volume = value;
-            }
-        }
+        set { source.volume = value; }
     }
 
     public static void Play2D(string soundName)
     {
-        if (string.IsNullOrEmpty(soundName) || source == null)
+        if (string.IsNullOrEmpty(soundName))
         {
             return;
         }

@@ -11,13 +11,13 @@ public class Spark : MonoBehaviour
     /// </summary>
     public void StartMoveFromCatAndJumpToProgress(Vector2 point, float time)
     {
-        DOTween.Sequence()
-            .Append(transform.DOMove(new Vector3(point.x, point.y, transform.position.z), time))
-            .Append(transform.DOMove(SparkObjectPool.GetProgressBarPosition, 0.5f).SetEase(Ease.InQuad))
-            .OnComplete(() =>
-            {
-                MergeScaleController.AddMerge();
-                gameObject.SetActive(false);
-            });
+        Sequence sequence = DOTween.Sequence();
+        sequence.Append(transform.DOMove(new Vector3(point.x, point.y, transform.position.z), time));
+        sequence.Append(transform.DOMove(SparkObjectPool.GetProgressBarPosition, 0.5f).SetEase(Ease.InQuad));
+        sequence.OnComplete(() =>
+        {
+            MergeScaleController.AddMerge();
+            gameObject.SetActive(false);
+        });
     }
 }

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
-using Newtonsoft.Json.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class MoneyTests
@@ -78,5 +81,44 @@ public class MoneyTests
         {
             Assert.DoesNotContain(GameRun.LastShow(run.Play("show")), x => x.StartsWith("text UniverseText"));
         }
+    }
+
+    [Fact]
+    public void MoneyVisualShowsAValueInItsColourWithItsCurrencyIconAndCountsIt()
+    {
+        // Filled as the inspector would, before the object wakes.
+        GameObject gameObject = new GameObject("MoneyVisual");
+        gameObject.SetActive(false);
+        MoneyVisual visual = gameObject.AddComponent<MoneyVisual>();
+        Text text = new GameObject("Value").AddComponent<Text>();
+        Image icon = new GameObject("Icon").AddComponent<Image>();
+        Sprite coin = Resources.Load<Sprite>("Sprites/coin"), diamond = Resources.Load<Sprite>("Sprites/diamond");
+        object[] fields = { "coinSprite", coin, "diamondSprite", diamond, "icoMoney", icon, "valueMoney", text };
+        for (int i = 0; i < fields.Length; i += 2)
+        {
+            typeof(MoneyVisual).GetField((string)fields[i], BindingFlags.Instance | BindingFlags.NonPublic).SetValue(visual, fields[i + 1]);
+        }
+        text.color = Color.black;
+        gameObject.SetActive(true);
+
+        visual.SetValue(5, Color.red);
+        Assert.Equal(Color.red, text.color);
+        visual.SetValue(1234567);
+        Assert.Equal("1234 567", text.text);
+        Assert.Equal(Color.black, text.color);
+
+        visual.SetMoneyType(TypeMoney.Diamond, false);
+        Assert.Same(diamond, icon.sprite);
+        Assert.Equal(0, icon.color.a);
+        visual.SetMoneyType(TypeMoney.Coin);
+        Assert.Same(coin, icon.sprite);
+        Assert.Equal(1, icon.color.a);
+
+        MoneyVisual.GetLerpTextTween(1, new List<DataForAnimateValues> { new DataForAnimateValues(visual, 100) });
+        UnityHost.Step(0.5f);
+        Assert.InRange(int.Parse(text.text), 1, 99);
+        UnityHost.Step(0.6f);
+        Assert.Equal(" 0", text.text);
+        Assert.Equal(Color.black, text.color);
     }
 }

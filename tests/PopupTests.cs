@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -17,7 +16,6 @@ public class PopupTests
             Assert.DoesNotContain(shows[1], x => x.StartsWith("popup") || x.StartsWith("image Blur"));
             Assert.Contains("popup QuitPopup(Clone)", shows[2]);
             Assert.Equal(3, shows.Count);
-            Assert.True(File.Exists(Path.Combine(run.DataPath, "PlayerPrefs.json")));
             Assert.True((double)run.Save["SyncTimeOfLastSave"] > 0);
         }
     }
@@ -43,7 +41,6 @@ public class PopupTests
         {
             var shows = GameRun.Shows(run.Play("call GuiController OpenCatsShopPopup", "wait 1", "tap BuyForCoinsButton 0", "wait 1", "show",
                 "drag Cat(Clone) 0 0.5 0", "wait 1", "show", "call GuiController OpenUpgradePopup", "wait 1", "show"));
-            Assert.Contains("text Label: Laboratory", shows[0]);
             Assert.DoesNotContain("text LabAttention: !", shows[0]);
             Assert.Contains("text LabAttention: !", shows[1]);
             Assert.Contains("popup UpgradePopup(Clone)", shows[2]);

@@ -23,7 +23,7 @@ public class SaveTests
     [Fact]
     public void AnOlderSaveLayoutIsMigrated()
     {
-        using (GameRun run = GameRun.WithSave("{Version:1,Progress:{NumberOfOpenedCatsInRegion:[6,2],CountOfBoughtCats:[3,0,1],improvements:[{Id:4,Level:2}]}}"))
+        using (GameRun run = GameRun.WithSave("{Version:1,Progress:{NumberOfOpenedCatsInRegion:[6,2],CountOfBoughtCats:[3,0,1],improvements:[{Id:4,Level:2}]},Timers:[{Type:1,Duration:1},{Type:1,Duration:2}]}"))
         {
             run.Play("wait 0.5");
             JObject save = run.Save;
@@ -33,6 +33,7 @@ public class SaveTests
             Assert.Equal(new[] { true, false, true }, save["Progress"]["CountOfBoughtCatsForMoney"].Take(3).Select(x => (bool)x["IsShowedInStore"]));
             JToken magnet = save["Progress"]["improvements"].Single(x => (int)x["Id"] == 4);
             Assert.True((bool)magnet["IsAccessible"] && (bool)magnet["IsBoughtForUsing"] && (bool)magnet["IsShowed"]);
+            Assert.Equal(new[] { 1 }, save["Timers"].Select(x => (int)x["Duration"]));
         }
     }
 }

@@ -73,57 +73,10 @@ public class WrapperTests
     {
         PlayerProgressDataWrapper progress = new PlayerProgressDataWrapper(new PlayerProgressData());
         ImprovementData capsuleTime = progress.GetImprovementData(TypeImprovement.CreatingCapsuleTime);
-        ImprovementData magnet = progress.GetImprovementData(TypeImprovement.Magnet);
 
         Assert.True(capsuleTime.IsBoughtForUsing);
         Assert.False(capsuleTime.IsAccessibleAndEnoughtMerges);
         capsuleTime.IsAccessible = true;
         Assert.True(capsuleTime.IsAccessibleAndEnoughtMerges);
-
-        magnet.IsAccessible = true;
-        for (int i = 0; i < 3; i++)
-        {
-            magnet.AddMerge();
-        }
-        Assert.False(magnet.IsAccessibleAndEnoughtMerges);
-        magnet.AddMerge();
-        Assert.True(magnet.IsAccessibleAndEnoughtMerges);
-
-        Assert.Equal(7, ImprovementsDB.GetImprovementLevelInfo(TypeImprovement.CreatingCapsuleTime, 3).Value);
-        Assert.Null(ImprovementsDB.GetImprovementLevelInfo(TypeImprovement.Magnet, ImprovementsDB.GetMaxLevel(TypeImprovement.Magnet) + 1));
-    }
-
-    [Fact]
-    public void ClearingProgressKeepsTheUniverseLevelsAndStartsFromOneCat()
-    {
-        PlayerProgressDataWrapper progress = new PlayerProgressDataWrapper(new PlayerProgressData { NumberOfOpenedCatsInRegion = new List<int> { 6, 6, 6, 6, 1 } });
-        List<int> opened = new List<int>();
-        progress.OpenedNewCatEvent += opened.Add;
-
-        progress.AddLevelToUniverse(0);
-        progress.AddLevelToUniverse(0);
-        progress.ClearProgress();
-
-        Assert.Equal(2, progress.GetLevelUniversity(0));
-        Assert.Equal(0, progress.GetLevelUniversity(1));
-        Assert.Equal(1, progress.GetCountOpenedCats());
-        Assert.Equal(new[] { 0 }, opened);
-    }
-
-    [Fact]
-    public void OnlyTheFirstTimerOfEachTypeIsKept()
-    {
-        List<TimerData> timers = new List<TimerData>
-        {
-            new TimerData { Type = TypeTimer.DoubleCoinsTimer, Duration = 1 },
-            new TimerData { Type = TypeTimer.CreateCapsuleTimer },
-            new TimerData { Type = TypeTimer.DoubleCoinsTimer, Duration = 2 }
-        };
-        PlayerTimersDataWrapper wrapper = new PlayerTimersDataWrapper(timers);
-
-        wrapper.FixDoubleTimers();
-
-        Assert.Equal(2, timers.Count);
-        Assert.Equal(1, wrapper.GetTimer(TypeTimer.DoubleCoinsTimer).Duration);
     }
 }

@@ -1,7 +1,4 @@
-// Stand-in for the Unity engine's AudioClip and AudioSource: a silent device that records what it played (host for the game's scripts; not Unity's code).
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the Unity engine's AudioClip and AudioSource: a silent device (host for the game's scripts; not Unity's code).
 namespace UnityEngine
 {
     public class AudioClip : Object { }
@@ -12,15 +9,8 @@ namespace UnityEngine
         public float volume = 1;
         public bool loop;
 
-        // Host-facing (not Unity API): the names of the clips played, in order.
-        [NonSerialized] public List<string> PlayedClips = new List<string>();
+        public void Play() { }
 
-        public void Play()
-        {
-            if (clip == null) return;
-            PlayedClips.Add(clip.name);
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1) => PlayedClips.Add(clip.name);
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
     }
 }

@@ -21,15 +21,5 @@ namespace UnityEngine.EventSystems
         public bool dragging;
     }
 
-    public class EventSystem : MonoBehaviour
-    {
-        public static EventSystem current { get; set; }
-
-        void OnEnable() => current = this;
-
-        void OnDisable()
-        {
-            if (current == this) current = null;
-        }
-    }
+    public class EventSystem : MonoBehaviour { }
 }

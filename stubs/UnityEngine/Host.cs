@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    enum Hook { Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationPause, OnApplicationQuit }
+    enum Hook { Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit }
 
     // The host's side of the engine (not Unity API): the example and the tests drive the game through it.
     public static class UnityHost
@@ -167,11 +167,8 @@ namespace UnityEngine
             string[] names = Enum.GetNames(typeof(Hook));
             found = new MethodInfo[names.Length];
             for (int i = 0; i < names.Length; i++)
-            {
-                Type[] parameters = i == (int)Hook.OnApplicationPause ? new[] { typeof(bool) } : Type.EmptyTypes;
                 for (Type t = type; found[i] == null && t != typeof(Behaviour); t = t.BaseType)
-                    found[i] = t.GetMethod(names[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, parameters, null);
-            }
+                    found[i] = t.GetMethod(names[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
             return hooks[type] = found;
         }
     }

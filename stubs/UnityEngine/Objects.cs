@@ -85,7 +85,6 @@ namespace UnityEngine
         {
             if (typeof(Transform).IsAssignableFrom(type))
                 return type == typeof(RectTransform) ? transform as RectTransform ?? transform.ToRect() : transform;
-            if (type.IsDefined(typeof(DisallowMultipleComponent), true) && Find(type) != null) return null;
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (Find(r.type) == null) AddComponent(r.type);
             var c = (Component)Activator.CreateInstance(type, true);

@@ -91,12 +91,7 @@ namespace UnityEngine
     {
         public static int width => 1080;
         public static int height => 1920;
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-    }
-
-    public static class SleepTimeout
-    {
-        public const int SystemSetting = -2;
+        public static int sleepTimeout { get; set; }
     }
 
     public enum AnisotropicFiltering { Disable, Enable, ForceEnable }
@@ -114,12 +109,11 @@ namespace UnityEngine
         public static GraphicsTier activeTier { get; set; } = GraphicsTier.Tier3;
     }
 
-    // Inspector and editor attributes: only RequireComponent and DisallowMultipleComponent act here (in AddComponent).
+    // Inspector and editor attributes: only RequireComponent acts here (in AddComponent).
     public sealed class SerializeField : Attribute { }
     public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     public sealed class ExecuteInEditMode : Attribute { }
-    public sealed class DisallowMultipleComponent : Attribute { }
     public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
