@@ -82,10 +82,10 @@ namespace UnityEngine
         internal static int SceneIndexOf(string name) => scenes.FindIndex(s => s.name == name);
 
         // To every live behaviour, enabled or not.
-        internal static void Send(Hook hook, params object[] args)
+        internal static void Send(Hook hook)
         {
             foreach (Behaviour b in Behaviours.ToArray())
-                if (!b.destroyed) Call(b, hook, args);
+                if (!b.destroyed) Call(b, hook);
         }
 
         static void Load(int index)
@@ -153,11 +153,11 @@ namespace UnityEngine
         }
 
         // Sends a lifecycle message; like Unity, an exception is logged and the frame goes on.
-        internal static void Call(Behaviour b, Hook hook, params object[] args)
+        internal static void Call(Behaviour b, Hook hook)
         {
             MethodInfo method = Hooks(b.GetType())[(int)hook];
             if (method == null) return;
-            try { method.Invoke(b, BindingFlags.DoNotWrapExceptions, null, args.Length == 0 ? null : args, null); }
+            try { method.Invoke(b, BindingFlags.DoNotWrapExceptions, null, null, null); }
             catch (Exception e) { Debug.LogException(e); }
         }
 
