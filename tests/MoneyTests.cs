@@ -42,8 +42,8 @@ public class MoneyTests
     [Fact]
     public void DoubleCoinsTimeThatEndsAwayIsPaidDoubleAndOffersToContinue()
     {
-        // 100 s of double coins were left at the last save, 600 s ago.
-        string timer = "[{Type:1,StartTime:" + (Now - 600 + 100 - 7200) + ",Duration:7200}]";
+        // 100.5 s of double coins were left at the last save, 600 s ago; 100 whole seconds pay double.
+        string timer = "[{Type:1,StartTime:" + (Now - 600 + 100.5 - 7200) + ",Duration:7200}]";
         using (GameRun run = Away(600, timer))
         {
             string[] shown = GameRun.LastShow(run.Play("wait 0.5", "show", "call StartCollectPopup PressNo"));
