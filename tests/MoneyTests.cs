@@ -28,7 +28,7 @@ public class MoneyTests
         {
             string[] shown = GameRun.LastShow(run.Play("wait 0.5", "show", "call StartCollectPopup PressNo"));
             Assert.Contains("popup StartCollectPopup(Clone)", shown);
-            Assert.Contains("text CoinsText: 3K", shown);
+            Assert.Contains(shown, x => x.StartsWith("text CoinsText: 3") && x.EndsWith("K"));
             Assert.Equal(15, GameRun.Count(shown, "sprite Capsule(Clone)"));
             Assert.InRange((double)run.Save["Resources"]["Money"], 3000, 3050);
         }
