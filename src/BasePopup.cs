@@ -126,7 +126,7 @@ public class BasePopup : MonoBehaviour, IDisposable
             if (onUpdateBlurChage == null)
                 onUpdateBlurChage = (value) => BlurManager.SetBlur(value);
 
-            blurTween = DOVirtual.Float(from, to, time, onUpdateBlurChage).OnComplete(onChageBlurComplite);
+            blurTween = DOVirtual.Float(from, to, time, onUpdateBlurChage).SetUpdate(true).OnComplete(onChageBlurComplite);
 
             BlurChangedEvent += Show;
         }
@@ -228,7 +228,7 @@ public class BasePopup : MonoBehaviour, IDisposable
             onUpdateBlurChage = (value) => BlurManager.SetBlur(value);
 
 
-        blurTween = DOVirtual.Float(from, to, time, onUpdateBlurChage).OnComplete(onChageBlurComplite);
+        blurTween = DOVirtual.Float(from, to, time, onUpdateBlurChage).SetUpdate(true).OnComplete(onChageBlurComplite);
     }
 
     protected virtual void OnPressYes()

@@ -193,7 +193,7 @@ public class Cat : MonoBehaviour
     /// </summary>
     private void StopX2Effect()
     {
-        ResetClickMechanics();
+        if (idClickingCat == savesCatItem?.UniqueId) ResetClickMechanics();
 
 		catMoneyGeneratorLogic.IsX2Effect = false;
 

@@ -21,7 +21,7 @@ public class CatShopPopup : FallAnimationPopup
 
     /// <summary>
     /// Static guard against buying the same cat twice at once. -1 means no purchase is pending. It
-    /// is reset on close and when a purchase completes.
+    /// is reset on close, when a purchase completes and when a rewarded video fails.
     /// </summary>
     static int idOfBuyingCat = -1;
 
@@ -118,7 +118,7 @@ public class CatShopPopup : FallAnimationPopup
                     ,
                     () =>
                     {
-
+                        idOfBuyingCat = -1;
                         PlayerData.IsRewardShowing = false;
                     });
                 }

@@ -148,6 +148,7 @@ public class MagnetController : MonoBehaviour
                     canUseMagnet = false;
 
                     newCatId = sameCatsArray[0].Id + 1;
+                    newPosition = CatsLifeZone.GetRandomVector2;
 
                     PlayerData.PlayerResourcesData.RemoveCat(sameCatsArray[0]);
                     PlayerData.PlayerResourcesData.RemoveCat(sameCatsArray[1]);

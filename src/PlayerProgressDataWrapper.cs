@@ -325,7 +325,7 @@ public class PlayerProgressDataWrapper {
     /// set are kept.
     /// </summary>
     private void FixShowedCatsInStore() {
-        for (Int32 i = 0; i < playerProgressData.CountOfBoughtCats.Count; i++) {
+        for (Int32 i = 0; i < playerProgressData.CountOfBoughtCatsForMoney.Count; i++) {
             CountBoughtCats cbc = playerProgressData.CountOfBoughtCatsForMoney[i];
             if (!cbc.IsShowedInStore) {
                 cbc.IsShowedInStore = cbc.ForCoins != 0 || cbc.ForDiamonds != 0;

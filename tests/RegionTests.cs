@@ -40,7 +40,7 @@ public class RegionTests
     [Fact]
     public void ARestartWhenTheLastCatIsOpenedClearsTheBoardForDiamondsAndAUniverseLevel()
     {
-        using (GameRun run = GameRun.WithSave("{Progress:{NumberOfOpenedCatsInRegion:[6,6,6,6,1]},Resources:{Money:500,Cats:[" + GameRun.Cat(2) + "],StoreBoxes:[{Index:1,IdCat:0,IdRegion:0},{Index:2,IdCat:6,IdRegion:1}]}}"))
+        using (GameRun run = GameRun.WithSave("{Progress:{NumberOfOpenedCatsInRegion:[6,6,6,6,1],CountOfBoughtCats:[2,0,1]},Resources:{Money:500,Cats:[" + GameRun.Cat(2) + "],StoreBoxes:[{Index:1,IdCat:0,IdRegion:0},{Index:2,IdCat:6,IdRegion:1}]}}"))
         {
             string[] shown = GameRun.LastShow(run.Play("wait 1", "call MainGameWindow TryRestartGame", "wait 1", "call SuccessRestartGamePopup PressYes", "wait 2", "show"));
             Assert.DoesNotContain(shown, x => x.StartsWith("sprite Cat(Clone)") || x.StartsWith("sprite StoreBox(Clone)") || x.StartsWith("text StoreBoxNote"));
@@ -49,6 +49,8 @@ public class RegionTests
             Assert.Contains("text UniverseText: 1", shown);
             Assert.Equal(new[] { 1 }, run.Save["Progress"]["LevelsOfUniverses"].Select(x => (int)x));
             Assert.Single(run.Save["Progress"]["OpenedCatsInRegion"].Single()["OpenedCats"]);
+            // The cleared purchase list is shorter than the older layout's counts, and the save still loads.
+            Assert.Contains("text DiamondsText:  30", GameRun.LastShow(run.Play("show")));
         }
         using (GameRun run = GameRun.WithSave())
         {
