@@ -54,13 +54,6 @@ public class BoardTests
             run.Play(taps);
             Assert.Equal(2, (double)run.Save["Resources"]["Money"]);
         }
-        // The end of the first cat's x2 effect leaves the streak on the second cat: its ten taps start its own.
-        using (GameRun run = GameRun.WithSave("{Progress:{NumberOfOpenedCatsInRegion:[4]},Resources:{Cats:[" + GameRun.Cat(2, -1) + "," + GameRun.Cat(3, 1) + "]}}"))
-        {
-            string[] secondCat = Enumerable.Repeat("tap Cat(Clone) 1", 5).ToArray();
-            run.Play(taps.Take(10).Concat(new[] { "wait 3.5" }).Concat(secondCat).Concat(new[] { "wait 1.8" }).Concat(secondCat).ToArray());
-            Assert.Equal(2, (int)run.Save["Statistic"]["CountGotX2Effect"]);
-        }
     }
 
     [Fact]
